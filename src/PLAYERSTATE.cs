@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// This is the player's movement state. UIManager checks for DIE to decide whether pausing is
+/// allowed.
+/// </summary>
+public enum PLAYERSTATE {
+	AUTORUN,
+	JUMPING,
+	DIE,
+	COUCH
+}
