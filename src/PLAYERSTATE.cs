@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// This is the player's movement state. UIManager checks for DIE to decide whether pausing is
-/// allowed.
+/// This is the player's movement state. UIManager checks PlayerContronller.PLAYERSTATE, the
+/// fuller form, for DIE to decide whether pausing is allowed.
 /// </summary>
 public enum PLAYERSTATE {
 	AUTORUN,

@@ -256,8 +256,9 @@ void OnTriggerEnter(Collider other) {
 			GetComponent<AudioSource>().PlayOneShot(magnetSound);
 			other.gameObject.SetActive(false);
 		    MagnetCoinArea.SetActive(true);			
-			// Each pickup adds its own timer; an earlier pending reset still fires and can end a
-			// later magnet early.
+			MainMagnetEffect.SetActive(true);
+			// Each pickup restarts the timer, so a pending reset cannot end a later magnet early.
+			CancelInvoke("resetMagnetitem");
 			Invoke("resetMagnetitem", magnetTime);
     	}
 
@@ -265,7 +266,8 @@ void OnTriggerEnter(Collider other) {
 			GetComponent<AudioSource>().PlayOneShot(magnetSound);
 			other.gameObject.SetActive(false);
 			x2BuffNow ();
-			// Same timer rule as the magnet: an earlier reset ends the buff.
+			// Same timer rule as the magnet.
+			CancelInvoke("resetX2Buff");
 			Invoke("resetX2Buff", x2Bufftime);
 		}
 }

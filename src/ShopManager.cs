@@ -54,7 +54,9 @@ public class ShopManager : MonoBehaviour {
 		Application.LoadLevel("menu");
 	}
 	public void ok() {
+		AddDialogue.SetActive(false);
 	}
 	public void no() {
+		SorryDialogue.SetActive(false);
 	}
 }

@@ -44,9 +44,9 @@ public class Spawn : MonoBehaviour {
 	void SpawnItem(){
 		surfList();
 		int i = UnityEngine.Random.Range(0,100);
-		// Random.Range(0,100) returns 0 to 99, so an emptyPercent of 20 skips a spawn for 21
+		// Random.Range(0,100) returns 0 to 99, so an emptyPercent of 20 skips a spawn for 20
 		// values out of 100.
-		if(i<=emptyPercent) {
+		if(i<emptyPercent) {
 			return;
 		}
 		// The first inactive item in the shuffled list is placed and activated. When all are

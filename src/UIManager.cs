@@ -16,6 +16,7 @@ public class UIManager : MonoBehaviour {
 	/// </summary>
 	void Start () {
 		Ok = GameObject.Find("Ok");
+		reviePanel = GameObject.Find("ReviePanel");
 		gameOverPanel = GameObject.Find("GameOverPanel");
 		SaveMe = GameObject.Find("SaveMe");
 		gameOverPanel.SetActive(false);
@@ -33,7 +34,7 @@ public class UIManager : MonoBehaviour {
 	public void pauseGame() {
 		// When the player is dead, pause leads to the menu instead, so a game over cannot be
 		// frozen.
-		if(player.GetComponent<PlayerContronller>().playerState!=PLAYERSTATE.DIE) {
+		if(player.GetComponent<PlayerContronller>().playerState!=PlayerContronller.PLAYERSTATE.DIE) {
 			homeBtn.SetActive(true);
 			resumeBtn.SetActive(true);
 			// Setting timeScale to 0 halts physics and scaled time, and resumeGame restores it to
@@ -55,7 +56,7 @@ public class UIManager : MonoBehaviour {
 	public void okUseKey() {
 		if(PlayerPrefs.GetInt("KeyQuanlity") >0) {
 			PlayerPrefs.SetInt("KeyQuanlity",PlayerPrefs.GetInt("KeyQuanlity")-1);
-			player.GetComponent<PlayerContronller>().playerState = PLAYERSTATE.AUTORUN;
+			player.GetComponent<PlayerContronller>().playerState = PlayerContronller.PLAYERSTATE.AUTORUN;
 			player.GetComponent<Animator>().SetBool("isRunning",true);
 			player.GetComponent<Animator>().SetBool("isJumping",false);
 			player.GetComponent<PlayerContronller>().resetEffect();
