@@ -121,6 +121,7 @@ public class PlayerContronller : MonoBehaviour {
 					resetSwipe();
 				} else {
 					GetComponent<Animator>().SetTrigger("JumpLeft");
+					resetSwipe();
 				}
 				
 			} else if (Input.GetKeyDown (KeyCode.RightArrow) || SwipeScripts.isPlayerSwipeRight) {
@@ -137,6 +138,7 @@ public class PlayerContronller : MonoBehaviour {
 					resetSwipe();
 				} else {
 					GetComponent<Animator>().SetTrigger("JumpRight");
+					resetSwipe();
 				}
 			} else if (Input.GetKeyDown (KeyCode.Space) || SwipeScripts.isPlayerSwipeUp) {
 				jump ();

@@ -21,6 +21,7 @@ public class ShopManager : MonoBehaviour {
 		AddDialogue = GameObject.Find("AddDialogue");
 		AddDialogue.SetActive(false);
 		CurrentKeyTxt = GameObject.Find("CurrentKeyTxt");
+		CurrentKeyTxt.GetComponent<Text>().text = "Current key: "+PlayerPrefs.GetInt("KeyQuanlity").ToString();
 	}
 	
 	public void hackGold() {

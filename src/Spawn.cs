@@ -13,10 +13,12 @@ public class Spawn : MonoBehaviour {
 	public int seedNumber;
 	public float spawnIncreaseRatio =0.1f;
 	int spawnTimeIncreaseCount =1;
+	System.Random rnd;
 	// Use this for initialization
 	void Start () {
 		player = GameObject.Find("Player");
 		itemsList = new List<GameObject>();
+		rnd = new System.Random(seedNumber);
 		// This builds the pool once, one inactive copy of each prefab. Spawning never
 		// instantiates, so at most items.Length obstacles are active at once.
 		foreach(GameObject item in items) {
@@ -61,8 +63,8 @@ public class Spawn : MonoBehaviour {
 		}
 	}
 	void surfList() {
-		System.Random rnd = new System.Random(seedNumber);
-		// This is a Fisher-Yates swap over the pool, driven by a generator seeded with seedNumber.
+		// This is a Fisher-Yates swap over the pool, driven by the generator seeded once with
+		// seedNumber in Start, so each call shuffles anew.
 		for(int i =itemsList.Count;i>1;i--){
 			int k = rnd.Next(i);
 			GameObject temp = itemsList[i-1];

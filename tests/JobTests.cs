@@ -151,6 +151,11 @@ public class JobTests {
 	[Fact]
 	public void SwipesLongAndQuickOnly() {
 		Load("GamePlay");
+		GameObject block = Put("Obstacle", -1, 0, 0.125f);
+		Do("swipe -100 0");
+		block.SetActive(false);
+		Do("frames 1");
+		Assert.Equal(0, At.x);
 		Do("swipe -100 0");
 		Assert.Equal(-1, At.x);
 		Do("swipe 40 0");
