@@ -7,7 +7,7 @@ public class ItemContronller : MonoBehaviour {
 	private GameObject magnetPoint;
 	private float step;
 	public enum ITEMTYPE {OBSTACLE, COIN, MOVINGCAR, ROLLOBSTACLE, MAGNET, X2};
-	private float maxHeightForColliderFix2 = 0.4f;
+	private float maxHeightAboveCollider = 0.4f;
 	private float magnetSpeed = 3f;
 	// Use this for initialization
 	void Start () {
@@ -22,7 +22,7 @@ public class ItemContronller : MonoBehaviour {
 		// Items other than coins pushed above collider height plus 0.4 are hidden; size y 1 hides
 		// above 1.4.
 		if (itemType != ITEMTYPE.COIN) {
-			if (transform.position.y > GetComponent<BoxCollider> ().size.y + maxHeightForColliderFix2) {
+			if (transform.position.y > GetComponent<BoxCollider> ().size.y + maxHeightAboveCollider) {
 				this.gameObject.SetActive (false);
 			}
 		} 

@@ -5,7 +5,7 @@ public class SoundManager : MonoBehaviour {
 	/// <summary>
 	/// When true, the sound is muted and the button shows the off sprite.
 	/// </summary>
-	bool isActive =false;
+	bool isMuted =false;
 	public Sprite turnOnImg;
 	public Sprite turnOffImg;
 	GameObject soundBtn;
@@ -23,15 +23,15 @@ public class SoundManager : MonoBehaviour {
 	/// slider is overwritten.
 	/// </summary>
 	public void onClick() {
-		if(isActive==false) {
+		if(isMuted==false) {
 			soundBtn.GetComponent<Image>().sprite = turnOffImg;
-			isActive =true;
+			isMuted =true;
 			AudioListener.volume =0;
 		}
 		else {
 			soundBtn.GetComponent<Image>().sprite = turnOnImg;
 			AudioListener.volume = 1;
-			isActive =false;
+			isMuted =false;
 		}
 	}
 	public void onSoundChange() {

@@ -44,7 +44,7 @@ public class Spawn : MonoBehaviour {
 		}
 	}
 	void SpawnItem(){
-		surfList();
+		shuffleList();
 		int i = UnityEngine.Random.Range(0,100);
 		// Random.Range(0,100) returns 0 to 99, so an emptyPercent of 20 skips a spawn for 20
 		// values out of 100.
@@ -62,7 +62,7 @@ public class Spawn : MonoBehaviour {
 			}
 		}
 	}
-	void surfList() {
+	void shuffleList() {
 		// This is a Fisher-Yates swap over the pool, driven by the generator seeded once with
 		// seedNumber in Start, so each call shuffles anew.
 		for(int i =itemsList.Count;i>1;i--){
