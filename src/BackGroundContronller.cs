@@ -14,7 +14,7 @@ public class BackGroundContronller : MonoBehaviour {
 		if(Player.transform.position.z > transform.position.z + backGroundWidth) {
 			// Once the player passes this piece's far end, move it five widths ahead minus 2;
 			// width 10 moves 48.
-			transform.position = transform.position = transform.position + new Vector3(0,0,5 * backGroundWidth - 2);
+			transform.position = transform.position + new Vector3(0,0,5 * backGroundWidth - 2);
 	    }
 
 	}

@@ -20,7 +20,7 @@ public class GameContronller : MonoBehaviour {
 		playerCoin += PlayerPrefs.GetInt ("PlayerGold");
 		Debug.Log (playerCoin);
 		CoinText = GameObject.Find ("CoinTxt");
-		CoinText.gameObject.GetComponent<Text>().text = playerCoin.ToString();
+		CoinText.GetComponent<Text>().text = playerCoin.ToString();
 		orginalPos = GameObject.Find ("OrginalPos");
 		player = GameObject.Find ("Player");
 		// Unparented so it stays where it was; distance is measured from it.

@@ -5,7 +5,6 @@ public class ItemContronller : MonoBehaviour {
 	public float carVelocity;
 	public bool isMagneting;
 	private GameObject magnetPoint;
-	private float step;
 	public enum ITEMTYPE {OBSTACLE, COIN, MOVINGCAR, ROLLOBSTACLE, MAGNET, X2};
 	private float maxHeightAboveCollider = 0.4f;
 	private float magnetSpeed = 3f;
@@ -30,14 +29,14 @@ public class ItemContronller : MonoBehaviour {
 
 	void magnetTorwardPlayer(){
 		// Magnet pull moves 3 units per second toward MagnetPoint.
-		step =  Time.deltaTime * magnetSpeed;
+		float step =  Time.deltaTime * magnetSpeed;
 		transform.position = Vector3.MoveTowards(transform.position, magnetPoint.transform.position, step);
 	}
 
 	void OnTriggerEnter(Collider other) {
 		if (other.gameObject.tag == "DisableItemArea" || other.gameObject.tag == "SizeCheck") {
 			// Hides the whole root, so the item's group goes with it.
-			this.gameObject.transform.root.transform.gameObject.SetActive(false);
+			this.gameObject.transform.root.gameObject.SetActive(false);
 		}
 	}
 

@@ -7,7 +7,6 @@ public class UIManager : MonoBehaviour {
 	GameObject gameOverPanel;
 	GameObject SaveMe;
 	GameObject player;
-	GameObject[] temps;
 	GameObject AskKeyToSave;
 	GameObject Ok;
 	GameObject homeBtn;
@@ -67,8 +66,7 @@ public class UIManager : MonoBehaviour {
 			player.GetComponent<Animator>().SetBool("isDie",false);
 			// FindGameObjectsWithTag only finds active objects, so pooled items that are already
 			// inactive stay untouched.
-			temps = GameObject.FindGameObjectsWithTag("Obj");
-			foreach(GameObject temp in temps) {
+			foreach(GameObject temp in GameObject.FindGameObjectsWithTag("Obj")) {
 				temp.SetActive(false);
 			}
 			player.GetComponent<PlayerContronller>().activeSpawn();
