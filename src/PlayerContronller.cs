@@ -153,7 +153,7 @@ public class PlayerContronller : MonoBehaviour {
 			// Every 10 s, up to maxNumberOfIncreaseVelocity times, speed grows by
 			// increaseVelocityRatio; 10 at 0.05 gives 10.5, then 11.025.
 			if (Time.timeSinceLevelLoad - nextTimeIncreaseVelocity > 0 && incraseVelocityCount < maxNumberOfIncreaseVelocity && playerState != PLAYERSTATE.DIE) {
-				nextTimeIncreaseVelocity = Time.timeSinceLevelLoad + 10;
+				nextTimeIncreaseVelocity = Time.timeSinceLevelLoad + timeBeforeIncreaseVeloicty;
 				playerMaxZVelocity += playerMaxZVelocity * increaseVelocityRatio;
 				// Each Spawn is flagged to speed up in step.
 				foreach(GameObject temp in spawns) temp.GetComponent<Spawn>().increaseVelocityTurn = true;
